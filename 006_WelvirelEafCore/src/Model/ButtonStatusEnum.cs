@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Welvirel.Eaf.Core.Model
+{
+    public enum ButtonStatusEnum : short
+    {
+        Standard = 1,
+        [Description("Inactive")]
+        Inactive,
+        [Description("Active")]
+        Active,
+        [Description("Warning")]
+        Warning,
+        [Description("Error")]
+        Error
+    }
+}

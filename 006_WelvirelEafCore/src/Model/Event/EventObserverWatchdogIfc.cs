@@ -1,0 +1,7 @@
+namespace Welvirel.Eaf.Core.Model.Event
+{
+    public interface EventObserverWatchdogIfc<TEventKey>: EventObserverIfc<TEventKey>
+    {
+        void CheckWatchdog();
+    }
+}

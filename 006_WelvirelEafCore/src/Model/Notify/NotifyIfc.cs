@@ -1,0 +1,11 @@
+using System;
+using System.ComponentModel;
+
+namespace Welvirel.Eaf.Core.Model.Notify
+{
+    public interface NotifyIfc<T> : INotifyPropertyChanged, IDisposable
+    {
+        T Value { get; set; }
+    }
+
+}
