@@ -1,0 +1,4 @@
+namespace Welvirel.Eaf.Core.Communications
+{
+    public delegate void ActiveCommandChangedEventHandler(object sender, ActiveCommandChangedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Welvirel.Eaf.Core.Communications
+{
+    public delegate void CommandCompletedEventHandler(object sender, CommandCompletedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Welvirel.Eaf.Core.Communications
+{
+    public delegate void CommandProgressEventHandler(object sender, int e);
+}

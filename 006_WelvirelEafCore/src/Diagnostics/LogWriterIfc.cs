@@ -1,0 +1,7 @@
+namespace Welvirel.Eaf.Core.Diagnostics
+{
+    public interface LogWriterIfc
+    {
+        void WriteItem(LogItemIfc logItem);
+    }
+}
