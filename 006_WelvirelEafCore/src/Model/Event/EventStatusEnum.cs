@@ -17,7 +17,16 @@ namespace Welvirel.Eaf.Core.Model.Event
         AlarmAck,
 
         [Description("AlarmGone")]
-        AlarmGone
+        AlarmGone,
+
+        [Description("Ok")]
+        Ok,
+
+        [Description("Warning")]
+        Warning,
+
+        [Description("Error")]
+        Error
     }
     
 }

@@ -65,7 +65,6 @@ namespace Welvirel.Eaf.Core.Model.IoClient
             IsActive = XmlConvert.ToBoolean(SerializationHelper.GetXmlAttributeAsString(reader, NAME_ISACTIVE, "false"));
 
             reader.Skip();
-            SerializationHelper.XmlReaderToNextElement(reader);
         }
 
         public override void WriteXml(XmlWriter writer)

@@ -1,0 +1,18 @@
+using System.IO;
+using System.Reflection;
+using Welvirel.Eaf.Core.Model;
+
+namespace Welvirel.Eaf.Core.Helpers
+{
+    public static class EnvironmentHelper
+    {
+        /// <summary>
+        /// The entry assembly's version, dated by the time its file was built.
+        /// </summary>
+        public static VersionInfo GetEntryAssemblyVersion()
+        {
+            Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly();
+            return new VersionInfo(assembly.GetName().Version, File.GetLastWriteTime(assembly.Location));
+        }
+    }
+}
