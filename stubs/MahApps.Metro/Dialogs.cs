@@ -27,3 +27,25 @@ namespace MahApps.Metro.Controls.Dialogs
         public bool AnimateHide { get; set; }
     }
 }
+
+namespace MahApps.Metro.Controls.Dialogs
+{
+    using System.Threading.Tasks;
+    using System.Windows;
+    using MahApps.Metro.Controls;
+
+    /// <summary>
+    /// Shows a message as a message box: Affirmative for OK or Yes, Negative otherwise.
+    /// </summary>
+    public static class DialogManager
+    {
+        public static Task<MessageDialogResult> ShowMessageAsync(this MetroWindow window, string title, string message,
+            MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
+        {
+            MessageBoxButton buttons = style == MessageDialogStyle.Affirmative ? MessageBoxButton.OK : MessageBoxButton.YesNo;
+            MessageBoxResult result = MessageBox.Show(window, message, title, buttons);
+            bool affirmative = result == MessageBoxResult.OK || result == MessageBoxResult.Yes;
+            return Task.FromResult(affirmative ? MessageDialogResult.Affirmative : MessageDialogResult.Negative);
+        }
+    }
+}

@@ -12,6 +12,12 @@ namespace Welvirel.Eaf.Core.Model
         [Description("Warning")]
         Warning,
         [Description("Error")]
-        Error
+        Error,
+        [Description("Neutral")]
+        Neutral,
+        [Description("Transition")]
+        Transition,
+        [Description("Ok")]
+        Ok
     }
 }

@@ -19,7 +19,7 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 		{
 			m_ioStatusProvider = ioStatusStatusProvider;
 			m_ioStatusProvider.PropertyChanged += new PropertyChangedEventHandler(StatusProvider_PropertyChanged);
-			m_status = StatusEnum.Unknown;
+			m_status = StatusEnum.None;
 		}
 		public IoStatusProviderIfc StatusProvider
 		{
@@ -35,7 +35,7 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 		{
 			get 
 			{
-				if (m_status == StatusEnum.Unknown)
+				if (m_status == StatusEnum.None)
 				{
 					m_status = m_ioStatusProvider.Status;
 				}	
@@ -87,7 +87,7 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 
 		private void InvalidateStatus()
 		{
-			m_status = StatusEnum.Unknown;
+			m_status = StatusEnum.None;
 			m_statusBackground = null; 
 			m_statusText = string.Empty;
 			OnPropertyChanged("Status");

@@ -200,10 +200,10 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 					{
 						switch (m_ioItem.Value.Quality)
 						{
-							case ValueQuality.Ok:
+							case ValueQuality.Good:
 								m_foreground = Brushes.Black;
 								break;
-							case ValueQuality.Violation:
+							case ValueQuality.Bad:
 								m_foreground = Brushes.Red;
 								break;
 							default:

@@ -1,0 +1,7 @@
+namespace Welvirel.Eaf.Core.Infrastructure.Constants
+{
+    public static class RegionNames
+    {
+        public const string FlyoutRegion = "FlyoutRegion";
+    }
+}
