@@ -110,8 +110,10 @@ namespace Mimeto.Tests
             Assert.Null(FirmwareZip.ReadFirmwareContent(fileName, "Missing.a90"));
         }
 
-        [Fact]
-        public void ParameterContainerAsTheDownloadWritesItReadsBack()
+        /// <summary>
+        /// A parameter container as the download writes it: one package with both boards' "All" sets.
+        /// </summary>
+        internal static string WriteParameterContainer(string folder)
         {
             ParameterContainer container = new ParameterContainer { ParameterContainerInfo = new ParameterContainerInfo { Version = "1.0", ReleaseDate = new DateTime(2016, 4, 7) } };
             ParameterPackage package = new ParameterPackage { Index = 1, Name = "Machine_All" };
@@ -125,8 +127,15 @@ namespace Mimeto.Tests
                 info.Date = DateTime.Today;
                 zip.ContentParameterList.Add(new ZipHelper.ZipContent(info.FileName, "P01;12;\rOK;\r"));
             }
-            string fileName = Path.Combine(m_folder, "Parameter.zip");
+            string fileName = Path.Combine(folder, "Parameter.zip");
             Assert.True(zip.WriteToFile(fileName));
+            return fileName;
+        }
+
+        [Fact]
+        public void ParameterContainerAsTheDownloadWritesItReadsBack()
+        {
+            string fileName = WriteParameterContainer(m_folder);
 
             ParameterContainer read = ParameterZip.ReadParameterContainer(fileName);
             ParameterPackage readPackage = read.ParameterPackageColl.Single();

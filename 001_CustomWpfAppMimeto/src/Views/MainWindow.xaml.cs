@@ -7,8 +7,10 @@ namespace Custom.WpfApp.Mimeto.Views {
     using Microsoft.Practices.ServiceLocation;
     using Microsoft.Practices.Unity;
     using Welvirel.Eaf.Core.Infrastructure;
+    using Constants = Welvirel.Eaf.Core.Infrastructure.Constants;
     using Welvirel.Eaf.Core.Infrastructure.Interfaces;
     using Prism.Regions;
+    using Custom.Model.Mimeto;
     using Custom.WpfApp.Mimeto.ViewModels;
     using Custom.WpfLib.View;
 
@@ -18,6 +20,7 @@ namespace Custom.WpfApp.Mimeto.Views {
         private IUnityContainer m_unityContainer;
         private MainWindowViewModel m_mainWindowViewModel;
         private bool m_actionActive;
+        private MainModel m_mainModel = MainModel.Instance;
         #endregion
         #region constructors
         public MainWindow(IRegionManager regionManager) {
@@ -64,6 +67,14 @@ namespace Custom.WpfApp.Mimeto.Views {
         #region button event
         private void Close_Click(object sender, RoutedEventArgs e) {
             this.MetroWindow_Closing(null, null);
+        }
+
+        private void Settings_Click(object sender, RoutedEventArgs e) {
+            this.m_unityContainer.Resolve<IApplicationCommands>().ShowFlyoutCommand.Execute("ShellSettingsFlyout");
+        }
+
+        private void Help_Click(object sender, RoutedEventArgs e) {
+            this.m_unityContainer.Resolve<IApplicationCommands>().ShowFlyoutCommand.Execute("ShellInfosFlyout");
         }
 
         private async void MetroWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
