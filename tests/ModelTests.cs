@@ -77,6 +77,15 @@ namespace Mimeto.Tests
         }
 
         [Fact]
+        public void UnreadableConfigFileIsReplacedByDefaults()
+        {
+            File.WriteAllText(m_mainModel.MainConfigFilename, "<Main><General><Language>en-US");
+
+            Assert.Equal("de-DE", m_mainModel.MainConfig.GeneralConfig.Language);
+            Assert.Contains("<Language>de-DE</Language>", File.ReadAllText(m_mainModel.MainConfigFilename));
+        }
+
+        [Fact]
         public void ArgumentsHelpDebugLevelAndUnknown()
         {
             Arguments help = new HostedArguments(new[] { "Custom.WpfApp.Mimeto.exe", "-h" });
