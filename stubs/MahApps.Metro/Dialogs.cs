@@ -1,6 +1,6 @@
 /*
  * Stand-in for MahApps.Metro's dialog types (MahApps.Metro is not served): the result, style and
- * settings that the message display service names.
+ * settings that the message display service names, and a message dialog that does not block its caller.
  */
 namespace MahApps.Metro.Controls.Dialogs
 {
@@ -35,7 +35,9 @@ namespace MahApps.Metro.Controls.Dialogs
     using MahApps.Metro.Controls;
 
     /// <summary>
-    /// Shows a message as a message box: Affirmative for OK or Yes, Negative otherwise.
+    /// Shows a message as a message box posted to the window's dispatcher, so the caller is not blocked:
+    /// the task gives Affirmative for OK or Yes, Negative otherwise. A shutdown under way ends the dispatcher
+    /// before a posted box is shown.
     /// </summary>
     public static class DialogManager
     {
@@ -43,9 +45,12 @@ namespace MahApps.Metro.Controls.Dialogs
             MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
             MessageBoxButton buttons = style == MessageDialogStyle.Affirmative ? MessageBoxButton.OK : MessageBoxButton.YesNo;
-            MessageBoxResult result = MessageBox.Show(window, message, title, buttons);
-            bool affirmative = result == MessageBoxResult.OK || result == MessageBoxResult.Yes;
-            return Task.FromResult(affirmative ? MessageDialogResult.Affirmative : MessageDialogResult.Negative);
+            return window.Dispatcher.InvokeAsync(() =>
+            {
+                MessageBoxResult result = MessageBox.Show(window, message, title, buttons);
+                bool affirmative = result == MessageBoxResult.OK || result == MessageBoxResult.Yes;
+                return affirmative ? MessageDialogResult.Affirmative : MessageDialogResult.Negative;
+            }).Task;
         }
     }
 }
