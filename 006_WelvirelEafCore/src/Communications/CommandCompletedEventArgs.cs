@@ -22,8 +22,9 @@ namespace Welvirel.Eaf.Core.Communications
         }
 
         /// <summary>
-        /// Returns the success flag passed to the constructor. SerialConnection always passes true,
-        /// even when the wait timed out, so check the response itself for the outcome.
+        /// Returns the success flag passed to the constructor. SerialConnection passes true when the
+        /// command was sent, even when the wait timed out, and false when sending failed, so check
+        /// the response itself for the outcome.
         /// </summary>
         public bool IsConnected
         {

@@ -39,8 +39,8 @@ namespace Welvirel.Eaf.Core.Communications
         private bool m_handleConnectionCancel;
 
         /// <summary>
-        /// Set false by Enqueue before each send and true by the completion handler; it stays false
-        /// if the send ends in an exception, because no completion event is raised on that path.
+        /// Set false by Enqueue before each send and true by the completion handler, which the
+        /// connection raises on success and on failure alike.
         /// </summary>
         private bool m_commandProcessed;
 
@@ -112,8 +112,8 @@ namespace Welvirel.Eaf.Core.Communications
         #region CommandQueue Members
 
         /// <summary>
-        /// Sends synchronously, so by the time this returns CommandProcessed is true unless Send
-        /// failed.
+        /// Sends synchronously, so by the time this returns CommandProcessed is true, whether Send
+        /// succeeded or failed.
         /// </summary>
         public void Enqueue(CommandIfc command)
         {

@@ -4,7 +4,8 @@
  * payload and polls that buffer through the command's response parser until the parser accepts the
  * text or the timeout runs out. The reader and the sending thread share m_receivedData and the
  * m_communicationActive flag. Completion is raised, the port is closed and the response is
- * returned on the caller's thread; any failure shows a message box and returns null.
+ * returned on the caller's thread; any failure shows a message box, raises completion as failed and
+ * returns null.
  */
 using System;
 using System.Collections.Generic;
@@ -310,6 +311,7 @@ namespace Welvirel.Eaf.Core.Communications
                 
                 }
                 MessageBox.Show(errorMsg, caption, MessageBoxButton.OK, MessageBoxImage.Error);
+                OnCommandCompleted(this, new CommandCompletedEventArgs(false, command.CommandResponse));
                 return (CommandResponseIfc) null;
             }
         }
