@@ -107,6 +107,10 @@ namespace Mimeto.Tests
             Assert.True(provider.IsInitialized);
             Assert.Same(provider, model.GetIoClientProvider(IoServerItemConfig.IoServerTypeEnum.OpcUa));
 
+            model.ActivateRefresh();
+            Assert.True(provider.IsRefreshActive);
+            Assert.Same(provider, model.GetIoClientProvider(IoServerItemConfig.IoServerTypeEnum.OpcUa));
+
             model.Terminate();
             Assert.False(provider.IsInitialized);
             Assert.NotSame(provider, model.GetIoClientProvider(IoServerItemConfig.IoServerTypeEnum.OpcUa));

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Custom.Model.Mimeto;
 using Welvirel.Eaf.Core.Diagnostics;
 using Welvirel.Eaf.Model;
@@ -68,8 +69,11 @@ namespace Mimeto.Tests
             m_mainModel.MainConfig.FirmwareUploadPath = "/tmp/MimetoFirmware";
             m_mainModel.MainConfig.GeneralConfig.Language = "en-US";
             m_mainModel.SaveMainConfig();
+            string saved = File.ReadAllText(m_mainModel.MainConfigFilename);
+            File.WriteAllText(m_mainModel.MainConfigFilename, saved.Replace("<FirmwareUploadPath>", "<Unknown><Inner>1</Inner></Unknown><FirmwareUploadPath>"));
 
             MainModel next = new MainModel();
+            Assert.True(Task.Run(() => next.MainConfig).Wait(5000));
             Assert.Equal("/tmp/MimetoFirmware", next.MainConfig.FirmwareUploadPath);
             Assert.Equal("en-US", next.MainConfig.GeneralConfig.Language);
             Assert.Equal(@"C:\Ralrenia\MIMETO\Parameter", next.MainConfig.ParameterUploadPath);

@@ -101,8 +101,6 @@ namespace Custom.Model.Mimeto
 
     protected override void ReadXmlElements (XmlReader reader)
     {
-      base.ReadXmlElements (reader);
-
       switch (reader.Name) {
         case NAME_FIRMWARE_UPLOAD_PATH:
           FirmwareUploadPath = SerializationHelper.GetXmlValueAsString (reader, null);
@@ -114,6 +112,10 @@ namespace Custom.Model.Mimeto
 
         case NAME_PARAMETER_DOWNLOAD_PATH:
           ParameterDownloadPath = SerializationHelper.GetXmlValueAsString (reader, null);
+          break;
+
+        default:
+          base.ReadXmlElements (reader);
           break;
       }
     }

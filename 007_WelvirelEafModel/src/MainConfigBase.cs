@@ -216,6 +216,9 @@ namespace Welvirel.Eaf.Model
                 case "WpfApp":
                     WpfAppConfig.ReadXml(reader);
                     break;
+                default:
+                    reader.Skip();
+                    break;
             }
         }
 
@@ -226,6 +229,11 @@ namespace Welvirel.Eaf.Model
         protected virtual void WriteXmlElements(XmlWriter writer)
         {
             GeneralConfig.WriteXml(writer);
+            DatabaseConfig.WriteXml(writer);
+            ReportServerConfig.WriteXml(writer);
+            IoServerConfig.WriteXml(writer);
+            HistorianServerConfig.WriteXml(writer);
+            WpfAppConfig.WriteXml(writer);
         }
     }
 }

@@ -54,8 +54,6 @@ namespace Welvirel.Eaf.Model.IoClient
             {
                 ioClientProvider.ActivateRefresh();
             }
-
-            m_ioClientProviderDictionary.Clear();
         }
 
         /// <summary>
