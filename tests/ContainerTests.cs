@@ -74,6 +74,13 @@ namespace Mimeto.Tests
             Assert.Equal(2, zip.ContentXml.FirmwarePackageColl.Count);
             Assert.Equal(4, zip.ContentFirmwareList.Count);
             Assert.Equal(":1000000000811\r\n:00000001FF", zip.ContentFirmwareList.Single(c => c.Filename == "Control1.a90").ContentString);
+
+            FirmwareContainer withEmptyPackage = new FirmwareContainer();
+            withEmptyPackage.FirmwarePackageColl.Add(new FirmwarePackage { Index = 1, Name = "Empty" });
+            withEmptyPackage.FirmwarePackageColl.Add(second);
+            FirmwareContainer readBack = new FirmwareContainer();
+            Assert.True(SerializationHelper.DeserializeFromXmlContent(ref readBack, SerializationHelper.SerializeToXmlContent(withEmptyPackage)));
+            Assert.Equal(new[] { 0, 2 }, readBack.FirmwarePackageColl.Select(p => p.FirmwareColl.Count));
         }
 
         [Fact]
@@ -147,6 +154,14 @@ namespace Mimeto.Tests
             Assert.Equal(DateTime.Today, readPackage.ControlParameter.Date);
             Assert.Equal(new[] { "AEQControl2_All" }, readPackage.GetParameterList(BoardSelectionEnum.ControlBoard).Select(p => p.FileName));
             Assert.Equal("P01;12;\rOK;\r", ParameterZip.ReadParameterContent(fileName, "AEQDisplay2_All"));
+
+            // A board that was not found leaves its package empty, written as a self-closing element.
+            ParameterContainer withEmptyPackage = new ParameterContainer();
+            withEmptyPackage.ParameterPackageColl.Add(new ParameterPackage { Index = 1, Name = "Machine_Custom" });
+            withEmptyPackage.ParameterPackageColl.Add(readPackage);
+            ParameterContainer readBack = new ParameterContainer();
+            Assert.True(SerializationHelper.DeserializeFromXmlContent(ref readBack, SerializationHelper.SerializeToXmlContent(withEmptyPackage)));
+            Assert.Equal(new[] { 0, 2 }, readBack.ParameterPackageColl.Select(p => p.ParameterColl.Count));
         }
     }
 }

@@ -84,6 +84,12 @@ namespace Custom.Core.Model.Xml
                 Name = SerializationHelper.GetXmlAttributeAsString(reader, NAME_NAME, string.Empty);
             }
 
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return;
+            }
+
             while (reader.NodeType != XmlNodeType.EndElement)
             {
                 if (reader.NodeType == XmlNodeType.Element)
