@@ -99,6 +99,7 @@ namespace Custom.Model.Io
         while (serialConnection.SerialPort.IsOpen && !cmdQueue.CommandProcessed)
           Thread.Sleep(10);
 
+        cmdQueue.Deactivate();
         return response.ResponseString;
       }
     }
