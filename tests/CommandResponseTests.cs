@@ -1,4 +1,7 @@
+using System.Reflection;
+using System.Threading;
 using Custom.Core.Communications;
+using Welvirel.Eaf.Core.Communications;
 using Xunit;
 
 namespace Mimeto.Tests
@@ -86,6 +89,17 @@ namespace Mimeto.Tests
             Assert.Equal("OK", response.ResponseString);
             Assert.Equal(new[] { "P01", "12", "P02", "7", "OK" }, response.DataFields);
             Assert.Equal("P01;12;\rP02;7;\rOK;\r", response.Data);
+        }
+
+        [Fact]
+        public void QueueDeactivateEndsItsHandlingThread()
+        {
+            CommandQueue queue = new CommandQueue(new SerialConnection("COM9"));
+            Assert.True(queue.Activate());
+            Thread thread = (Thread)typeof(CommandQueue).GetField("m_handleConnectionThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(queue);
+
+            queue.Deactivate();
+            Assert.True(thread.Join(5000));
         }
     }
 }

@@ -52,6 +52,13 @@ namespace Mimeto.Tests
                     Assert.False(connection.Connected);
                     Assert.Equal(new[] { false, true, false }, states);
                     Assert.Equal(string.Empty, connection.Receive());
+
+                    // A peer that closes the link is seen by the next Receive.
+                    connection.Connect("127.0.0.1", port);
+                    listener.AcceptSocket().Close();
+                    ReceiveUntil(connection, "no reply");
+                    Assert.False(connection.Connected);
+                    Assert.Equal(new[] { false, true, false, false, true, false }, states);
                 }
             }
             finally

@@ -147,6 +147,7 @@ namespace Welvirel.Eaf.Core.Communications
         public bool Deactivate()
         {
             bool ret = true;
+            m_handleConnectionCancel = true;
             ((SerialConnection)m_connection).Close();
             return ret;
         }

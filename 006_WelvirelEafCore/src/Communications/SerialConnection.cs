@@ -2,10 +2,10 @@
  * Drives a serial port one command at a time. Each Send reopens the port and starts a background
  * reader that appends incoming ASCII text to m_receivedData every 50 ms. Send then writes the
  * payload and polls that buffer through the command's response parser until the parser accepts the
- * text or the timeout runs out. The reader and the sending thread share m_receivedData and the
- * m_communicationActive flag. Completion is raised, the port is closed and the response is
- * returned on the caller's thread; any failure shows a message box, raises completion as failed and
- * returns null.
+ * text or the timeout runs out. The reader and the sending thread share m_receivedData, under its
+ * lock, and the m_communicationActive flag. Completion is raised, the port is closed and the
+ * response is returned on the caller's thread; any failure closes the port, shows a message box,
+ * raises completion as failed and returns null.
  */
 using System;
 using System.Collections.Generic;
@@ -170,7 +170,10 @@ namespace Welvirel.Eaf.Core.Communications
                             int count = m_serialPort.Read(readBuffer, 0, m_serialPort.ReadBufferSize);
                             // Encoding.ASCII turns any byte above 127 into a question mark.
                             string buffer = Encoding.ASCII.GetString(readBuffer, 0, count);
-                            m_receivedData.Append(buffer);
+                            lock (m_receivedData)
+                            {
+                                m_receivedData.Append(buffer);
+                            }
                             m_communicationActive = true;
 
                         }
@@ -200,7 +203,10 @@ namespace Welvirel.Eaf.Core.Communications
 
                 // Drops text left over from earlier traffic so the parser sees only this command's
                 // reply.
-                m_receivedData.Clear();
+                lock (m_receivedData)
+                {
+                    m_receivedData.Clear();
+                }
                 if (command.Filename != null)
                 {
                     int nLength;
@@ -284,7 +290,12 @@ namespace Welvirel.Eaf.Core.Communications
                     Thread.Sleep(ASYNC_READ_WAITTIME_MS);
                     if (!m_communicationActive)
                     {
-                        finished = resp.Parse(m_receivedData.ToString());
+                        string receivedData;
+                        lock (m_receivedData)
+                        {
+                            receivedData = m_receivedData.ToString();
+                        }
+                        finished = resp.Parse(receivedData);
                         waitedTime += ASYNC_READ_WAITTIME_MS;
                     }
                 }
@@ -299,6 +310,8 @@ namespace Welvirel.Eaf.Core.Communications
             }
             catch (Exception e)
             {
+                Close();
+
                 string errorMsg = e.Message;
                 string caption = "ERROR Handling";
 

@@ -4,7 +4,7 @@
  * m_connected flag is set, and Disconnect or Dispose close the socket. Failures are logged through
  * Logger rather than thrown. Connect and Disconnect raise StateChanged with the current flag.
  * Receive uses a very short timeout, so callers can poll it repeatedly, and a hard socket error
- * during a receive disconnects.
+ * or a close by the peer during a receive disconnects.
  */
 using System;
 using System.Linq;
@@ -79,7 +79,12 @@ namespace Welvirel.Eaf.Core.Communications
                 IPAddress tmpIP = IPAddress.Parse(ipAddress);
                 IPEndPoint ep = new IPEndPoint(tmpIP, port);
 
-                // create a socket using the default settings
+                // create a socket using the default settings; a socket left from an earlier
+                // attempt is closed first
+                if (m_socket != null)
+                {
+                    m_socket.Close();
+                }
                 m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 // The timeouts are read from the properties here, so changing them later affects
                 // only the next Connect.
@@ -133,11 +138,12 @@ namespace Welvirel.Eaf.Core.Communications
                 }
                 // otherwise an exception is thrown
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Catches a malformed address string, a non-IPv4 address on this InterNetwork
-                // socket, and refused or timed-out connects, so these failures never escape
-                // Connect.
+                // socket, and refused or timed-out connects, so these failures are logged and never
+                // escape Connect.
+                Logger.WriteError(String.Format(CultureInfo.InvariantCulture, "Exception\nErrorMessage: {0}", ex.Message));
                 m_connected = false;
             }
             // This call is outside the try, so an exception from a handler here reaches the
@@ -164,6 +170,12 @@ namespace Welvirel.Eaf.Core.Communications
             catch (Exception ex)
             {
                 Logger.WriteError(String.Format(CultureInfo.InvariantCulture, "Exception\nErrorMessage: {0}", ex.Message));
+                // A failed shutdown still releases the socket.
+                if (m_socket != null)
+                {
+                    m_socket.Close();
+                    m_socket = null;
+                }
                 m_connected = false;
             }
             finally
@@ -235,8 +247,12 @@ namespace Welvirel.Eaf.Core.Communications
                     // calls, so a message may arrive split across calls.
                     Byte[] buffer = new Byte[32768];   // Maximum: 32Kbyte
                     Int32 bytesReceived = m_socket.Receive(buffer);
-                    // When the peer closes gracefully, Receive returns 0 bytes, so this yields an
-                    // empty string without disconnecting.
+                    // When the peer closes gracefully, Receive returns 0 bytes: the connection is
+                    // disconnected and the empty string is returned.
+                    if (bytesReceived == 0)
+                    {
+                        this.Disconnect();
+                    }
                     message = Encoding.ASCII.GetString(buffer, 0, bytesReceived);
                     return message;
                 }

@@ -27,7 +27,7 @@ namespace Welvirel.Eaf.Core.Diagnostics
                 {
                     foreach (KeyValuePair<String, Object> prop in logItem.Properties)
                     {
-                        strbuilder.AppendLine(String.Format(CultureInfo.CurrentCulture, "{0}:\t{1}", prop.Key, prop.Value));
+                        strbuilder.AppendLine().Append(String.Format(CultureInfo.CurrentCulture, "{0}:\t{1}", prop.Key, prop.Value));
                     }
                 }
                 strbuilder.Append("\r\n");
