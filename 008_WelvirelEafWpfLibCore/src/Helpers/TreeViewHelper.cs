@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -6,7 +6,7 @@ namespace Welvirel.Eaf.WpfLib.Core.Helpers
 {
 	public class TreeViewHelper
 	{
-		static Dictionary<DependencyObject, TreeViewSelectedItemBehavior> behaviors = new Dictionary<DependencyObject, TreeViewSelectedItemBehavior>();
+		static ConditionalWeakTable<DependencyObject, TreeViewSelectedItemBehavior> behaviors = new ConditionalWeakTable<DependencyObject, TreeViewSelectedItemBehavior>();
 
 		public static readonly DependencyProperty SelectedItemProperty =
 			DependencyProperty.RegisterAttached("SelectedItem", typeof(object), typeof(TreeViewHelper), 
@@ -27,10 +27,7 @@ namespace Welvirel.Eaf.WpfLib.Core.Helpers
 			if (item == null)
                 return;
 
-			if (!behaviors.ContainsKey(obj))
-				behaviors.Add(obj, new TreeViewSelectedItemBehavior(obj as TreeView));
-
-			var view = behaviors[obj];
+			var view = behaviors.GetValue(obj, o => new TreeViewSelectedItemBehavior(o as TreeView));
 			view.ChangeSelectedItem(e.NewValue);
 		}
 
@@ -48,9 +45,23 @@ namespace Welvirel.Eaf.WpfLib.Core.Helpers
 
 			internal void ChangeSelectedItem(object p)
 			{
-				var item =(        TreeViewItem)view.ItemContainerGenerator.ContainerFromItem(p);
+				var item = ContainerFromItem(view, p);
 				if (item != null)
 					item.IsSelected = true;
+			}
+
+			private static TreeViewItem ContainerFromItem(ItemsControl parent, object p)
+			{
+				var item = (TreeViewItem)parent.ItemContainerGenerator.ContainerFromItem(p);
+				foreach (object child in parent.Items)
+				{
+					if (item != null)
+						break;
+					var childItem = parent.ItemContainerGenerator.ContainerFromItem(child) as ItemsControl;
+					if (childItem != null)
+						item = ContainerFromItem(childItem, p);
+				}
+				return item;
 			}
 		}
 	}

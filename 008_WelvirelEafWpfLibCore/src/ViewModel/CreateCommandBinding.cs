@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
@@ -30,7 +31,12 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel
 
 			if (uiElement != null)
 			{
-				uiElement.CommandBindings.Clear();
+				CommandViewModelIfc oldCommandViewModel = e.OldValue as CommandViewModelIfc;
+				if (oldCommandViewModel != null)
+				{
+					foreach (CommandBinding commandBinding in uiElement.CommandBindings.Cast<CommandBinding>().Where(b => b.Command == oldCommandViewModel.Command).ToList())
+						uiElement.CommandBindings.Remove(commandBinding);
+				}
 
 				CommandViewModelIfc commandViewModel = e.NewValue as CommandViewModelIfc;
 				if (commandViewModel != null)

@@ -70,8 +70,11 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel
 			{
 				if (m_command != value)
 				{
+					if (m_command != null)
+						m_command.IsEnabled.PropertyChanged -= new PropertyChangedEventHandler(IsEnabled_PropertyChanged);
 					m_command = value;
-					m_command.IsEnabled.PropertyChanged += new PropertyChangedEventHandler(IsEnabled_PropertyChanged);
+					if (m_command != null)
+						m_command.IsEnabled.PropertyChanged += new PropertyChangedEventHandler(IsEnabled_PropertyChanged);
 					OnEnabledChanged();
 					OnPropertyChanged("Command");
 				}

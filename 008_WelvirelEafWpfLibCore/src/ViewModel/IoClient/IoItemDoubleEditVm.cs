@@ -58,7 +58,15 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 		public ItemIfc IoItem 
 		{
 			get { return m_ioItem; }
-			set { m_ioItem = value; }
+			set
+			{
+				if (m_ioItem != null)
+					m_ioItem.PropertyChanged -= new PropertyChangedEventHandler(IoItem_PropertyChanged);
+				m_ioItem = value;
+				if (m_ioItem != null)
+					m_ioItem.PropertyChanged += new PropertyChangedEventHandler(IoItem_PropertyChanged);
+				SetValues();
+			}
 		}
 		public SubscriptionIfc Subscription
 		{
@@ -192,7 +200,7 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 			{
 				if (m_foreground == null)
 				{
-					if (m_ioItem == null)
+					if (m_ioItem == null || m_ioItem.Value == null)
 					{
 						m_foreground = Brushes.Gray;
 					}

@@ -1,8 +1,8 @@
 /*
  * Presents one I/O item as editable text with a tooltip and a color based on quality, and writes
  * edited text back through a subscription. Each display property caches its value and rebuilds it
- * lazily after SetValues resets the caches to null. That reset happens at construction and on
- * every PropertyChanged from the item. Written text passes through an optional view converter,
+ * lazily after SetValues resets the caches to null. That reset happens at construction, when an
+ * item is assigned and on every PropertyChanged from the item. Written text passes through an optional view converter,
  * then the item's own EuValueConverter, then a change to TIoValueType, before a synchronous write.
  * Without a subscription, an edit only changes the displayed text.
  */
@@ -76,7 +76,15 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
     public ItemIfc IoItem
     {
       get { return m_ioItem; }
-      set { m_ioItem = value; }
+      set
+      {
+        if (m_ioItem != null)
+          m_ioItem.PropertyChanged -= IoItem_PropertyChanged;
+        m_ioItem = value;
+        if (m_ioItem != null)
+          m_ioItem.PropertyChanged += IoItem_PropertyChanged;
+        SetValues();
+      }
     }
 
     public SubscriptionIfc Subscription
@@ -182,11 +190,11 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
     {
       get
       {
-        // Good quality shows black, Bad shows red, and any other quality or a missing item shows
-        // gray.
+        // Good quality shows black, Bad shows red, and any other quality or a missing item or
+        // value shows gray.
         if (m_foreground == null)
         {
-          if (m_ioItem == null)
+          if (m_ioItem == null || m_ioItem.Value == null)
             m_foreground = Brushes.Gray;
           else
             switch (m_ioItem.Value.Quality)

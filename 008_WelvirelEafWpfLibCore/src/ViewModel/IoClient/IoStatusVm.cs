@@ -20,7 +20,8 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 		{
 			get
 			{
-                m_ioSubscriptionStatusList = m_ioStatusProviderList.Where(ioSubscriptionStatusItem => ioSubscriptionStatusItem is IoSubscriptionStatusProviderIfc)
+                if (m_ioSubscriptionStatusList == null)
+                    m_ioSubscriptionStatusList = m_ioStatusProviderList.Where(ioSubscriptionStatusItem => ioSubscriptionStatusItem is IoSubscriptionStatusProviderIfc)
 					.Select(ioSubscriptionStatusItem =>  new IoSubscriptionStatusVm(ioSubscriptionStatusItem as IoSubscriptionStatusProviderIfc)).ToList();
 				return m_ioSubscriptionStatusList;
 			}
@@ -29,7 +30,8 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 		{
 			get
 			{
-                m_ioGeneralStatusProviderList = m_ioStatusProviderList.Where(ioSubscriptionStatusItem => !(ioSubscriptionStatusItem is IoSubscriptionStatusProviderIfc))
+                if (m_ioGeneralStatusProviderList == null)
+                    m_ioGeneralStatusProviderList = m_ioStatusProviderList.Where(ioSubscriptionStatusItem => !(ioSubscriptionStatusItem is IoSubscriptionStatusProviderIfc))
 					.Select(ioSubscriptionStatusItem => new IoGeneralStatusVm(ioSubscriptionStatusItem)).ToList();
 				return m_ioGeneralStatusProviderList;
 			}
