@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Custom.Core.Model.Xml;
+using Custom.Model.Io;
 using Custom.Model.Mimeto;
 using Custom.WpfApp.Mimeto.ViewModels;
 using Microsoft.Practices.ServiceLocation;
@@ -43,8 +44,12 @@ namespace Mimeto.Tests
             FirmwareUploadViewModel viewModel = new FirmwareUploadViewModel();
             viewModel.FileNameFirmwareContainer = ContainerTests.WriteFirmwareContainer(m_folder);
             Assert.Equal(new[] { "Package1", "Package2" }, viewModel.FirmwarePackageColl.Select(p => p.Name));
+            m_mainModel.MctDevice.Ports.Add(MctDevice.CONTROLBOARD, new MctPort("COM9"));
+            Assert.False(viewModel.ControlBoardEnabled);
 
             viewModel.FirmwarePackageSelected = viewModel.FirmwarePackageColl[0];
+            Assert.True(viewModel.ControlBoardEnabled);
+            Assert.False(viewModel.BothBoardEnabled);
             Assert.False(viewModel.FirmwareUploadEnabled);
             viewModel.BoardSelection = BoardSelectionEnum.ControlBoard;
             Assert.True(viewModel.FirmwareUploadEnabled);
@@ -78,8 +83,11 @@ namespace Mimeto.Tests
             ParameterUploadViewModel viewModel = new ParameterUploadViewModel();
             viewModel.FileNameParameterContainer = ContainerTests.WriteParameterContainer(m_folder);
             Assert.Equal("Machine_All", viewModel.ParameterPackageColl.Single().Name);
+            m_mainModel.MctDevice.Ports.Add(MctDevice.DISPLAYBOARD, new MctPort("COM9"));
+            Assert.False(viewModel.DisplayBoardEnabled);
 
             viewModel.ParameterPackageSelected = viewModel.ParameterPackageColl[0];
+            Assert.True(viewModel.DisplayBoardEnabled);
             viewModel.BoardSelection = BoardSelectionEnum.Both;
             Assert.True(viewModel.ParameterUploadEnabled);
 

@@ -51,7 +51,15 @@ namespace Custom.WpfApp.Mimeto
             
             // init services in unity container
             var language = MainModel.Instance.MainConfig.GeneralConfig.Language;
-            string culture = new CultureInfo(language)?.Name ?? "de-DE";
+            string culture = null;
+            try
+            {
+                culture = new CultureInfo(language).Name;
+            }
+            catch (CultureNotFoundException)
+            {
+            }
+            culture = string.IsNullOrEmpty(culture) ? "de-DE" : culture;
             Container.RegisterInstance(typeof(ILocalizerService), ServiceNames.LocalizerService, new LocalizerService(culture), new ContainerControlledLifetimeManager());
         }
 

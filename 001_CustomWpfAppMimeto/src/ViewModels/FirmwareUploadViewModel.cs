@@ -3,9 +3,9 @@
  * and a board selection, then uploads the matching firmware files to the device's board ports. The
  * properties form an invalidation chain. Setting the file name clears the container, which clears
  * the package list, which clears the selected package and the board selection, which in turn clear
- * the cached upload-enable flag. Each getter rebuilds its value lazily on the next read. The
- * upload listens to progress events on every port, sends each file to its board's port, and then
- * reports a combined result in ProgressMessage.
+ * the cached upload-enable flag; the package also clears the board-enable flags. Each getter
+ * rebuilds its value lazily on the next read. The upload listens to progress events on every port,
+ * sends each file to its board's port, and then reports a combined result in ProgressMessage.
  */
 using System;
 using System.Collections.Generic;
@@ -221,9 +221,12 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                 
                 OnPropertyChanged("FirmwarePackageSelected");
 
-                // Null here means "recompute on next read"; the getter derives the flag again from
-                // the current package and board selection.
+                // Null here means "recompute on next read"; the getters derive the flags again from
+                // the current package, board selection and ports.
                 FirmwareUploadEnabled = null;
+                ControlBoardEnabled = null;
+                DisplayBoardEnabled = null;
+                BothBoardEnabled = null;
             }
         }
 
@@ -315,7 +318,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                 if (m_controlBoardEnabled == null)
                 {
                     // The port state is queried once and cached; it is only looked up again after
-                    // the property is assigned null.
+                    // the property is assigned null, as a new package selection does.
                     m_controlBoardEnabled = (FirmwarePackageSelected != null) && (m_mainModel.MctDevice.IsMctPortEnable("Controlboard"));
                 }
       
@@ -395,9 +398,9 @@ namespace Custom.WpfApp.Mimeto.ViewModels
 
         private async Task<bool> SelectFirmwareContainer(string path, CancellationToken token = default(CancellationToken))
         {
-            // The short delay makes the method yield to its caller first; because of
-            // ConfigureAwait(false), the remainder does not resume on the captured context.
-            await Task.Delay(TimeSpan.FromMilliseconds(1), token).ConfigureAwait(false);
+            // The short delay makes the method yield to its caller first; the remainder resumes on
+            // the captured context, the UI thread that shows the dialog.
+            await Task.Delay(TimeSpan.FromMilliseconds(1), token).ConfigureAwait(true);
 
             bool retVal = false;
 

@@ -189,7 +189,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
             }
 
             // read connected displayboard
-            if (dictionaryControlboard.Count.Equals(1))
+            if (!dictionaryControlboard.Count.Equals(2))
             {
                 if(m_mctDevice.IsMctPortEnable("Displayboard"))
                 {

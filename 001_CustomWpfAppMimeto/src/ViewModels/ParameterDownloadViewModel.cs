@@ -331,7 +331,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
 
         private async Task<bool> SelectParameterContainer(string path, CancellationToken token = default(CancellationToken))
         {
-            await Task.Delay(TimeSpan.FromMilliseconds(1), token).ConfigureAwait(false);
+            await Task.Delay(TimeSpan.FromMilliseconds(1), token).ConfigureAwait(true);
 
             bool result = false;
 
@@ -526,7 +526,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                     parameterInfo.Version = swVersion;
                     parameterInfo.Date = DateTime.Today;
 
-                    if (!parameterString.Equals(string.Empty))
+                    if (!string.IsNullOrEmpty(parameterString))
                     {
                         parameterZip.ContentParameterList.Add(new ZipHelper.ZipContent(parameterInfo.FileName, parameterString));
                     }
@@ -541,7 +541,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
 
             this.ActionActive = false;
             this.ProgressBarVisibility = System.Windows.Visibility.Hidden;
-            this.ProgressMessage = "Download COMPLETED!";
+            this.ProgressMessage = result ? "Download COMPLETED!" : "Download FAILED!";
 
             return result;
         }

@@ -153,6 +153,9 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                 m_parameterPackageSelected = value;
                 OnPropertyChanged("ParameterPackageSelected");
                 ParameterUploadEnabled = null;
+                ControlBoardEnabled = null;
+                DisplayBoardEnabled = null;
+                BothBoardEnabled = null;
             }
         }
 
@@ -320,7 +323,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
         /// <param name="token">Cancellation token</param>
         private async Task<bool> SelectParameterContainer(string path, CancellationToken token = default(CancellationToken))
         {
-            await Task.Delay(TimeSpan.FromMilliseconds(1), token).ConfigureAwait(false);
+            await Task.Delay(TimeSpan.FromMilliseconds(1), token).ConfigureAwait(true);
 
             bool result = false;
 
