@@ -146,10 +146,9 @@ namespace Welvirel.Eaf.Core.Communications
 
         public bool Deactivate()
         {
-            bool ret = true;
             m_handleConnectionCancel = true;
             ((SerialConnection)m_connection).Close();
-            return ret;
+            return true;
         }
 
         public CommandIfc CurrentCommand { get; set; }

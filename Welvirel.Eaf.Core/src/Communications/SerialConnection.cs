@@ -78,7 +78,7 @@ namespace Welvirel.Eaf.Core.Communications
             m_serialPort = new SerialPort();
 
             m_serialPort.PortName = comPort;
-            m_serialPort.BaudRate = 9600;
+            m_serialPort.BaudRate = (int)BaudRate.Baudrate9600;
             m_serialPort.Parity = Parity.None;
             m_serialPort.DataBits = 8;
             m_serialPort.StopBits = StopBits.One;
@@ -184,13 +184,11 @@ namespace Welvirel.Eaf.Core.Communications
                             m_communicationActive = false;    
                         }
                     }
-                    catch (TimeoutException te)
+                    catch (TimeoutException)
                     {
-                        string message = te.Message;
                     }
                 }
-                TimeSpan SendDelay = new TimeSpan(0,0,0,0,ASYNC_READ_WAITTIME_MS);
-                Thread.Sleep(SendDelay);
+                Thread.Sleep(ASYNC_READ_WAITTIME_MS);
             }
         }
 
@@ -325,7 +323,7 @@ namespace Welvirel.Eaf.Core.Communications
                 }
                 MessageBox.Show(errorMsg, caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 OnCommandCompleted(this, new CommandCompletedEventArgs(false, command.CommandResponse));
-                return (CommandResponseIfc) null;
+                return null;
             }
         }
     }

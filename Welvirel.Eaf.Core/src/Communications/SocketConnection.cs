@@ -75,9 +75,8 @@ namespace Welvirel.Eaf.Core.Communications
                 m_connected = false;
                 OnStateChanged();
 
-                // declare inner objects used to set-up the socket
-                IPAddress tmpIP = IPAddress.Parse(ipAddress);
-                IPEndPoint ep = new IPEndPoint(tmpIP, port);
+                // declare the end point used to set-up the socket
+                IPEndPoint ep = new IPEndPoint(IPAddress.Parse(ipAddress), port);
 
                 // create a socket using the default settings; a socket left from an earlier
                 // attempt is closed first
@@ -242,7 +241,6 @@ namespace Welvirel.Eaf.Core.Communications
             {
                 try
                 {
-                    string message = String.Empty;
                     // One call returns at most 32768 bytes; anything longer stays queued for later
                     // calls, so a message may arrive split across calls.
                     Byte[] buffer = new Byte[32768];   // Maximum: 32Kbyte
@@ -253,8 +251,7 @@ namespace Welvirel.Eaf.Core.Communications
                     {
                         this.Disconnect();
                     }
-                    message = Encoding.ASCII.GetString(buffer, 0, bytesReceived);
-                    return message;
+                    return Encoding.ASCII.GetString(buffer, 0, bytesReceived);
                 }
                 catch (SocketException ex)
                 {
