@@ -122,8 +122,7 @@ namespace Welvirel.Eaf.Model
         /// </summary>
         public virtual void Init()
         {
-            var mainConfigTmp = MainConfig;
-            if (mainConfigTmp == null)
+            if (MainConfig == null)
             {
                 throw new Exception(string.Format("Die Konfigurationsdatei '{0}' konnte nicht geladen werden.", MainConfigFilename));
             }

@@ -25,8 +25,7 @@ namespace Welvirel.Eaf.Model.IoClient
             try
             {
                 var handle = Activator.CreateInstance(dllName, typeName);
-                object obj = handle.Unwrap();  // Unwrap remote object here
-                ioClientProvider = obj as IoClientProviderIfc;
+                ioClientProvider = handle.Unwrap() as IoClientProviderIfc;  // Unwrap remote object here
             }
             catch
             {
