@@ -22,13 +22,13 @@ namespace Welvirel.Eaf.WpfLib.Core.Helpers
 		}
 		private static void SelectedItemChanged(DependencyObject obj,                  DependencyPropertyChangedEventArgs e)
 		{
-			var item = obj as TreeView;
+			var treeView = obj as TreeView;
 
-			if (item == null)
+			if (treeView == null)
                 return;
 
-			var view = behaviors.GetValue(obj, o => new TreeViewSelectedItemBehavior(o as TreeView));
-			view.ChangeSelectedItem(e.NewValue);
+			var behavior = behaviors.GetValue(obj, o => new TreeViewSelectedItemBehavior(o as TreeView));
+			behavior.ChangeSelectedItem(e.NewValue);
 		}
 
 		private class TreeViewSelectedItemBehavior
@@ -43,25 +43,25 @@ namespace Welvirel.Eaf.WpfLib.Core.Helpers
 				};
 			}
 
-			internal void ChangeSelectedItem(object p)
+			internal void ChangeSelectedItem(object item)
 			{
-				var item = ContainerFromItem(view, p);
-				if (item != null)
-					item.IsSelected = true;
+				var container = ContainerFromItem(view, item);
+				if (container != null)
+					container.IsSelected = true;
 			}
 
-			private static TreeViewItem ContainerFromItem(ItemsControl parent, object p)
+			private static TreeViewItem ContainerFromItem(ItemsControl parent, object item)
 			{
-				var item = (TreeViewItem)parent.ItemContainerGenerator.ContainerFromItem(p);
+				var container = (TreeViewItem)parent.ItemContainerGenerator.ContainerFromItem(item);
 				foreach (object child in parent.Items)
 				{
-					if (item != null)
+					if (container != null)
 						break;
 					var childItem = parent.ItemContainerGenerator.ContainerFromItem(child) as ItemsControl;
 					if (childItem != null)
-						item = ContainerFromItem(childItem, p);
+						container = ContainerFromItem(childItem, item);
 				}
-				return item;
+				return container;
 			}
 		}
 	}

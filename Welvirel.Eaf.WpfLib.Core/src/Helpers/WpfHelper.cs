@@ -14,10 +14,10 @@ namespace Welvirel.Eaf.WpfLib.Core.Helpers
 
         public static Window GetParentWindow(object sender)
         {
-            FrameworkElement streamingViewElement = sender as FrameworkElement;
+            FrameworkElement frameworkElement = sender as FrameworkElement;
 
-            if (streamingViewElement != null)
-                return GetParentWindow(streamingViewElement);
+            if (frameworkElement != null)
+                return GetParentWindow(frameworkElement);
 
             return null;
         }

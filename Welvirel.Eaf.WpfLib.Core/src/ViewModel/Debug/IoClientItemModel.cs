@@ -84,20 +84,20 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.Debug
 
                     break;
                 case "Int16":
-                    short usTemp;
+                    short sTemp;
                     // Only values from -32768 to 32767 parse.
-                    if (short.TryParse(m_valueString, out usTemp))
+                    if (short.TryParse(m_valueString, out sTemp))
                     {
-                        data = usTemp;
+                        data = sTemp;
                     }
 
                     break;
                 case "UInt16":
-                    ushort sTemp;
+                    ushort usTemp;
                     // Only values from 0 to 65535 parse.
-                    if (ushort.TryParse(m_valueString, out sTemp))
+                    if (ushort.TryParse(m_valueString, out usTemp))
                     {
-                        data = sTemp;
+                        data = usTemp;
                     }
 
                     break;

@@ -31,8 +31,8 @@ namespace Welvirel.Eaf.WpfLib.Core.ViewModel.IoClient
 			get
 			{
                 if (m_ioGeneralStatusProviderList == null)
-                    m_ioGeneralStatusProviderList = m_ioStatusProviderList.Where(ioSubscriptionStatusItem => !(ioSubscriptionStatusItem is IoSubscriptionStatusProviderIfc))
-					.Select(ioSubscriptionStatusItem => new IoGeneralStatusVm(ioSubscriptionStatusItem)).ToList();
+                    m_ioGeneralStatusProviderList = m_ioStatusProviderList.Where(ioStatusProvider => !(ioStatusProvider is IoSubscriptionStatusProviderIfc))
+					.Select(ioStatusProvider => new IoGeneralStatusVm(ioStatusProvider)).ToList();
 				return m_ioGeneralStatusProviderList;
 			}
 		}
