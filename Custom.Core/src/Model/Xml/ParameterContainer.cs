@@ -104,9 +104,9 @@ namespace Custom.Core.Model.Xml
                     break;
 
                 case ParameterPackage.ELEMENTNAME:
-                    var hw = new ParameterPackage();
-                    hw.ReadXml(reader);
-                    ParameterPackageColl.Add(hw);
+                    var parameterPackage = new ParameterPackage();
+                    parameterPackage.ReadXml(reader);
+                    ParameterPackageColl.Add(parameterPackage);
                     break;
 
                 default:
