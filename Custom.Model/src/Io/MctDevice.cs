@@ -80,10 +80,10 @@ namespace Custom.Model.Io
 
     private List<string> GetCOMPorts()
     {
-      List<string> port = new List<string>();
+      List<string> ports = new List<string>();
       foreach (var info in COMPortInfo.GetCOMPortsInfo())
-        port.Add(info.Name);
-      return port;
+        ports.Add(info.Name);
+      return ports;
     }
 
     private string GetFirmwareVersion(string comPort)
@@ -375,17 +375,16 @@ namespace Custom.Model.Io
           if (response.ResponseString.Equals("OK"))
           {
             result = true;
-            m_serialConnection.SerialPort.BaudRate = 57600;
+            m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate57600;
           }
           else
           {
             result = false;
-            m_serialConnection.SerialPort.BaudRate = 9600;
+            m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate9600;
           }
         }
 
         string fileName = string.Empty;
-        string blVersion = string.Empty;
 
         if (bootLoaderVersion.Contains("256"))
         {
@@ -415,7 +414,7 @@ namespace Custom.Model.Io
           else
             result = false;
 
-          m_serialConnection.SerialPort.BaudRate = 9600;
+          m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate9600;
         }
 
         return result;
@@ -428,7 +427,6 @@ namespace Custom.Model.Io
 
     public bool FirmwareUpload(string fileName)
     {
-      string bl_version = string.Empty;
       bool result = true;
 
       try
@@ -444,7 +442,6 @@ namespace Custom.Model.Io
           if (response.ResponseString != null)
           {
             result = true;
-            bl_version = response.ResponseString;
           }
           else
             result = false;
@@ -462,12 +459,12 @@ namespace Custom.Model.Io
           if (response.ResponseString.Equals("OK"))
           {
             result = true;
-            m_serialConnection.SerialPort.BaudRate = 57600;
+            m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate57600;
           }
           else
           {
             result = false;
-            m_serialConnection.SerialPort.BaudRate = 9600;
+            m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate9600;
           }
         }
 
@@ -486,7 +483,7 @@ namespace Custom.Model.Io
           else
             result = false;
 
-          m_serialConnection.SerialPort.BaudRate = 9600;
+          m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate9600;
         }
 
         return result;
@@ -499,7 +496,6 @@ namespace Custom.Model.Io
 
     public bool FirmwareUpload(MemoryStream stream)
     {
-      string bl_version = string.Empty;
       bool result = true;
 
       try
@@ -515,7 +511,6 @@ namespace Custom.Model.Io
           if (response.ResponseString != null)
           {
             result = true;
-            bl_version = response.ResponseString;
           }
           else
             result = false;
@@ -533,12 +528,12 @@ namespace Custom.Model.Io
           if (response.ResponseString.Equals("OK"))
           {
             result = true;
-            m_serialConnection.SerialPort.BaudRate = 57600;
+            m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate57600;
           }
           else
           {
             result = false;
-            m_serialConnection.SerialPort.BaudRate = 9600;
+            m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate9600;
           }
         }
 
@@ -557,7 +552,7 @@ namespace Custom.Model.Io
           else
             result = false;
 
-          m_serialConnection.SerialPort.BaudRate = 9600;
+          m_serialConnection.SerialPort.BaudRate = (int)SerialConnection.BaudRate.Baudrate9600;
         }
 
         return result;
