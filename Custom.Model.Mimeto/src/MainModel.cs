@@ -46,11 +46,11 @@ namespace Custom.Model.Mimeto
 
     private void CreateFirmwareDummyFiles ()
     {
-      string executableDataPath = Path.Combine (EnvironmentModel.ExecutableDataPath, "Firmware");
-      if (!Directory.Exists (executableDataPath))
-        Directory.CreateDirectory (executableDataPath);
+      string firmwarePath = Path.Combine (EnvironmentModel.ExecutableDataPath, "Firmware");
+      if (!Directory.Exists (firmwarePath))
+        Directory.CreateDirectory (firmwarePath);
 
-      m_fileNameFirmwareDummy256 = Path.Combine (executableDataPath, @"Dummy2561.a90");
+      m_fileNameFirmwareDummy256 = Path.Combine (firmwarePath, @"Dummy2561.a90");
       if (!File.Exists (m_fileNameFirmwareDummy256)) {
         using (StreamWriter sw = File.CreateText (m_fileNameFirmwareDummy256)) {
           sw.WriteLine (":020000023000CC");    // Dressaddressen 0x30000
@@ -60,7 +60,7 @@ namespace Custom.Model.Mimeto
         }
       }
 
-      m_fileNameFirmwareDummy128 = Path.Combine (executableDataPath, @"Dummy128.a90");
+      m_fileNameFirmwareDummy128 = Path.Combine (firmwarePath, @"Dummy128.a90");
       if (!File.Exists (m_fileNameFirmwareDummy128)) {
         using (StreamWriter sw = File.CreateText (m_fileNameFirmwareDummy128)) {
           sw.WriteLine (":020000021000EC");    // Dressaddressen 0x10000
