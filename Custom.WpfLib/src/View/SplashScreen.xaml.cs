@@ -56,7 +56,7 @@ namespace Custom.WpfLib.Core.View
             }
             if (s_splashScreenVm != null)
             {
-                ((System.IDisposable)s_splashScreenVm).Dispose();
+                s_splashScreenVm.Dispose();
                 s_splashScreenVm = null;
             }
         }
