@@ -59,7 +59,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
 
         // FirmwareUploadEnabled
 
-        bool? m_firmwareUpdateEnabled;
+        bool? m_firmwareUploadEnabled;
         
         // <-- Enable "Upload Firmware" / "Upload Firmware to ControlBoard" / "Upload Firmware to DisplayBoard" / "Upload Firmware to both Boards" Buttons
 
@@ -289,21 +289,21 @@ namespace Custom.WpfApp.Mimeto.ViewModels
         {
             get 
             {
-                if (m_firmwareUpdateEnabled == null)
+                if (m_firmwareUploadEnabled == null)
                 {
                     // Example: a package is selected but BoardSelection is None, so the flag is
                     // false; once a board is also chosen, the next recompute gives true.
-                    m_firmwareUpdateEnabled = (FirmwarePackageSelected != null) && (BoardSelection != BoardSelectionEnum.None);
+                    m_firmwareUploadEnabled = (FirmwarePackageSelected != null) && (BoardSelection != BoardSelectionEnum.None);
                 }
       
                 // The getter never returns null, because a missing value is always computed and
                 // cached first.
-                return m_firmwareUpdateEnabled.Value;
+                return m_firmwareUploadEnabled.Value;
             }
  
             set
             {
-                m_firmwareUpdateEnabled = value;
+                m_firmwareUploadEnabled = value;
                 
                 OnPropertyChanged("FirmwareUploadEnabled");
             }

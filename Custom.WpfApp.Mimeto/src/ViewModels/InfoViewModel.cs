@@ -230,8 +230,8 @@ namespace Custom.WpfApp.Mimeto.ViewModels
             // read connected controlboard/extensionboard
             if(m_mctDevice.IsMctPortEnable("Controlboard"))
             {
-                m_mctDevice.Ports["Controlboard"].GetBootLoaderVersion(out string recv);
-                BootloaderVersionControlboard = recv;
+                m_mctDevice.Ports["Controlboard"].GetBootLoaderVersion(out string bootLoaderVersion);
+                BootloaderVersionControlboard = bootLoaderVersion;
                 Thread.Sleep(500);
             }
             else 
@@ -243,8 +243,8 @@ namespace Custom.WpfApp.Mimeto.ViewModels
             // read connected displayboard
             if (m_mctDevice.IsMctPortEnable("Displayboard"))
             {
-                m_mctDevice.Ports["Displayboard"].GetBootLoaderVersion(out string recv);
-                BootloaderVersionDisplayboard = recv;
+                m_mctDevice.Ports["Displayboard"].GetBootLoaderVersion(out string bootLoaderVersion);
+                BootloaderVersionDisplayboard = bootLoaderVersion;
                 Thread.Sleep(500);
             }
             else 

@@ -25,7 +25,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
         private string m_filenameParameterContainer;
         private double m_progress;
         private string m_progressMessage;
-        private bool? m_parameterUpdateEnabled;
+        private bool? m_parameterDownloadEnabled;
         private Visibility m_progressBarVisibility;
         private bool? m_controlBoardEnabled;
         private bool? m_displayBoardEnabled;
@@ -185,20 +185,20 @@ namespace Custom.WpfApp.Mimeto.ViewModels
         {
             get
             {
-                if (!this.m_parameterUpdateEnabled.HasValue)
+                if (!this.m_parameterDownloadEnabled.HasValue)
                 {
-                    this.m_parameterUpdateEnabled = this.BoardSelection != BoardSelectionEnum.None &&
-                                                    this.ParameterSetSelection != ParameterSetSelectionEnum.None &&
-                                                    !string.IsNullOrEmpty(this.ParameterSetName) &&
-                                                    !string.IsNullOrEmpty(this.FileNameParameterContainer);
+                    this.m_parameterDownloadEnabled = this.BoardSelection != BoardSelectionEnum.None &&
+                                                      this.ParameterSetSelection != ParameterSetSelectionEnum.None &&
+                                                      !string.IsNullOrEmpty(this.ParameterSetName) &&
+                                                      !string.IsNullOrEmpty(this.FileNameParameterContainer);
                 }
 
-                return this.m_parameterUpdateEnabled.Value;
+                return this.m_parameterDownloadEnabled.Value;
             }
 
             set
             {
-                this.m_parameterUpdateEnabled = value;
+                this.m_parameterDownloadEnabled = value;
                 this.OnPropertyChanged("ParameterDownloadEnabled");
             }
         }
@@ -398,28 +398,25 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                                                             ReleaseDate = new DateTime(2016, 4, 7)}
                                                     };
 
-            var parameterContainerXml = parameterContainer;
-
             foreach (string parameterSet in parameterSetList)
             {
                 var parameterPackageXml = new ParameterPackage()
                                           {
-                                              Index = parameterContainerXml.ParameterPackageColl.Count + 1,
+                                              Index = parameterContainer.ParameterPackageColl.Count + 1,
                                               Name = this.ParameterSetName + "_" + parameterSet
                                           };
 
-                var parameterPackageXmlRef = parameterPackageXml;
                 switch (this.BoardSelection)
                 {
                     case BoardSelectionEnum.ControlBoard:
                     case BoardSelectionEnum.Both:
                         if (this.m_mainModel.MctDevice.IsMctPortEnable("Controlboard"))
                         {
-                            parameterPackageXmlRef.ParameterColl.Add(new ParameterInfo()
-                                                                     {
-                                                                         BoardType = "AEQControl2",
-                                                                         ParameterSet = parameterSet
-                                                                     });
+                            parameterPackageXml.ParameterColl.Add(new ParameterInfo()
+                                                                  {
+                                                                      BoardType = "AEQControl2",
+                                                                      ParameterSet = parameterSet
+                                                                  });
                         }
 
                         break;
@@ -433,11 +430,11 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                     case BoardSelectionEnum.Both:
                         if (this.m_mainModel.MctDevice.IsMctPortEnable("Displayboard"))
                         {
-                            parameterPackageXmlRef.ParameterColl.Add(new ParameterInfo()
-                                                                     {
-                                                                         BoardType = "AEQDisplay2",
-                                                                         ParameterSet = parameterSet
-                                                                     });
+                            parameterPackageXml.ParameterColl.Add(new ParameterInfo()
+                                                                  {
+                                                                      BoardType = "AEQDisplay2",
+                                                                      ParameterSet = parameterSet
+                                                                  });
                         }
 
                         break;
@@ -445,12 +442,12 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                         break;
                 }
 
-                parameterContainerXml.ParameterPackageColl.Add(parameterPackageXmlRef);
+                parameterContainer.ParameterPackageColl.Add(parameterPackageXml);
             }
 
             var parameterZip = new ParameterZip()
                                 {
-                                    ContentXml = parameterContainerXml
+                                    ContentXml = parameterContainer
                                 };
 
             // Progress bar
@@ -460,9 +457,9 @@ namespace Custom.WpfApp.Mimeto.ViewModels
             string parameterString = string.Empty;
             string swVersion = string.Empty;
 
-            foreach (var parameterPackageXmlRef in parameterContainerXml.ParameterPackageColl)
+            foreach (var parameterPackageXml in parameterContainer.ParameterPackageColl)
             {
-                foreach (var parameterInfo in parameterPackageXmlRef.ParameterColl)
+                foreach (var parameterInfo in parameterPackageXml.ParameterColl)
                 {
                     this.ProgressMessage = string.Format("Downloading parameter set '{0}' from board '{1}' ...",
                                                          parameterInfo.ParameterSet,

@@ -22,7 +22,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
         private string m_parameterPath;
         private string m_filenameParameterContainer;
         private ParameterContainer m_parameterContainer;
-        private Nullable<bool> m_parameterUpdateEnabled;
+        private Nullable<bool> m_parameterUploadEnabled;
         private Nullable<bool> m_controlBoardEnabled;
         private Nullable<bool> m_displayBoardEnabled;
         private Nullable<bool> m_bothBoardEnabled;
@@ -213,22 +213,22 @@ namespace Custom.WpfApp.Mimeto.ViewModels
         }
 
         /// <summary>
-        /// Gets or sets the parameter update enabled.
+        /// Gets or sets the parameter upload enabled.
         /// </summary>
         public Nullable<bool> ParameterUploadEnabled
         {
             get
             {
-                if (!m_parameterUpdateEnabled.HasValue)
+                if (!m_parameterUploadEnabled.HasValue)
                 {
-                    m_parameterUpdateEnabled = ParameterPackageSelected != null && BoardSelection != BoardSelectionEnum.None;
+                    m_parameterUploadEnabled = ParameterPackageSelected != null && BoardSelection != BoardSelectionEnum.None;
                 }
-                return m_parameterUpdateEnabled;
+                return m_parameterUploadEnabled;
             }
 
             set
             {
-                m_parameterUpdateEnabled = value;
+                m_parameterUploadEnabled = value;
                 OnPropertyChanged("ParameterUploadEnabled");
             }
         }
@@ -370,22 +370,22 @@ namespace Custom.WpfApp.Mimeto.ViewModels
 
                 if (parameterInfo != null)
                 {
-                    content = Custom.Core.Model.Zip.FirmwareZip.ReadFirmwareContent(m_filenameParameterContainer, parameterInfo.FileName);
+                    content = Custom.Core.Model.Zip.ParameterZip.ReadParameterContent(m_filenameParameterContainer, parameterInfo.FileName);
                 }
                 if (content != null)
                 {
                     ProgressMessage = string.Format("Uploading File '{0}' (Version {1} {2}, {3} Chars) ...",
                                         parameterInfo.FileName, parameterInfo.Version, parameterInfo.Date, content.Length);
 
-                    byte[] b = Encoding.UTF8.GetBytes(content);
-                    MemoryStream ms = new MemoryStream(b);
+                    byte[] buffer = Encoding.UTF8.GetBytes(content);
+                    MemoryStream memoryStream = new MemoryStream(buffer);
 
                     switch (parameterInfo.BoardType)
                     {
                         case "AEQControl2":
                             if (m_mainModel.MctDevice.IsMctPortEnable("Controlboard"))
                             {
-                                resultControlBoard = m_mainModel.MctDevice.Ports["Controlboard"].SetParameter(ms);
+                                resultControlBoard = m_mainModel.MctDevice.Ports["Controlboard"].SetParameter(memoryStream);
                             }
                             else
                             {
@@ -395,7 +395,7 @@ namespace Custom.WpfApp.Mimeto.ViewModels
                         case "AEQDisplay2":
                             if (m_mainModel.MctDevice.IsMctPortEnable("Displayboard"))
                             {
-                                resultDisplayBoard = m_mainModel.MctDevice.Ports["Displayboard"].SetParameter(ms);
+                                resultDisplayBoard = m_mainModel.MctDevice.Ports["Displayboard"].SetParameter(memoryStream);
                             }
                             else
                             {
@@ -418,9 +418,9 @@ namespace Custom.WpfApp.Mimeto.ViewModels
             }
             else
             {
-                string b1 = (resultControlBoard ? "COMPLETED" : "FAILDED");
-                string b2 = (resultDisplayBoard ? "COMPLETED" : "FAILDED");
-                ProgressMessage = string.Format("Parameter Upload ControlBoard {0} and Displayboard {1}", b1, b2);
+                string controlBoardMessage = (resultControlBoard ? "COMPLETED" : "FAILDED");
+                string displayBoardMessage = (resultDisplayBoard ? "COMPLETED" : "FAILDED");
+                ProgressMessage = string.Format("Parameter Upload ControlBoard {0} and Displayboard {1}", controlBoardMessage, displayBoardMessage);
             }
             result = true;
 
